@@ -7,6 +7,16 @@ using UnityEngine;
 
 public class HuaWeiSDKManager : MonoBehaviour
 {
+    public enum GetOnePropIndex
+    {
+        beginnerPack,
+        warlordPack,
+        superPack,
+        PackLevel1,
+        PackLevel2,
+        PackLevel3,
+    }
+
     private int pindex=0;
 	private static HuaWeiSDKManager instance;
 	public static bool isInit=false;
@@ -93,6 +103,10 @@ public class HuaWeiSDKManager : MonoBehaviour
     }
 	public void CheckPay()
 	{
+        foreach (string tradeNo in orderID)
+        {
+            jo.Call("CheckOrder", tradeNo);
+        }
 	}
     void ReceiveOrderID(string tradeNo)
     {

@@ -9,6 +9,11 @@ public class MMPurchase : MonoBehaviour {
 	void Awake()
 	{
 		DontDestroyOnLoad(transform.gameObject);
+		paycode_list = new Hashtable();
+		foreach (MoneyGold moneyGold in MoneyGoldConfig.Instance.money_gold_list)
+		{
+			paycode_list[moneyGold.id] = moneyGold.paycode;
+		}
         if (GameObject.Find("HuaWeiSDKManager")==null)
         {
             GameObject play= Instantiate(huawei) as GameObject;
