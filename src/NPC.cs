@@ -29,9 +29,10 @@ public class NPC : MonoBehaviour
 
     void Update()
     {
-        Vector3 viewPos = Camera.main.WorldToViewportPoint(transform.position);
+        Camera view = Camera.main;
+        Vector3 viewPos = view.WorldToViewportPoint(transform.position);
         inScreen = viewPos.z > 0 && viewPos.x > 0 && viewPos.x < 1 && viewPos.y > 0 && viewPos.y < 1;
-        npcDis = Vector3.Distance(transform.position, Camera.main.transform.position);
+        npcDis = Vector3.Distance(transform.position, view.transform.position);
     }
 
     public void Hit(float hurt)

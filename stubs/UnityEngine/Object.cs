@@ -21,17 +21,12 @@ namespace UnityEngine
             return copy.components[source.components.IndexOf((Component)original)];
         }
 
+        /// <summary>
+        /// The scripts destroy only GameObjects.
+        /// </summary>
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject;
-            if (go != null)
-            {
-                Host.Remove(go);
-            }
-            else
-            {
-                ((Component)obj).gameObject.components.Remove((Component)obj);
-            }
+            Host.Remove((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
