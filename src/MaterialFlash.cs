@@ -40,10 +40,10 @@ public class MaterialFlash : MonoBehaviour {
 	
 	IEnumerator FlashChange(){
 		for(int i=0;i<skinRender.Length;i++){
-			skinRender[i].material.SetColor("_Color1",new Color(1f,1f,1f,1f));
+			skinRender[i].material.SetColor("_Color1",Color.white);
 		}
 		for(int i=0;i<myRender.Length;i++){
-			myRender[i].material.SetColor("_Color1",new Color(1f,1f,1f,1f));		
+			myRender[i].material.SetColor("_Color1",Color.white);		
 		}
 		yield return new WaitForSeconds(0.1f);
 
