@@ -194,7 +194,7 @@ public class NPCManager : MonoBehaviour
                         UIManager.level[currentWaveNum] = 1;
 
                         // The win panel opens 5 s later; Invoke delays scale with Time.timeScale.
-                        Invoke("GameOver", (float)5);
+                        Invoke("GameOver", 5);
                         enemyState = NPCManager.EnemyState.Win;
 
 						destroyNPCBullet = true;
