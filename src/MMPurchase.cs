@@ -42,9 +42,7 @@ public class MMPurchase : MonoBehaviour {
 		}
 		if((result_list["code"].ToString() == "102" || result_list["code"].ToString()=="104" )&&(result_list["OrderId"]!=null&&result_list["TradeID"]!=null&&result_list["OrderType"]!=null) || result_list["code"].ToString()=="104"&&result_list["OrderId"]!=null)
 		{
-			object paycode=result_list["Paycode"];
-			string m_paycode=paycode.ToString();
-			string productId=m_paycode;
+			string productId=result_list["Paycode"].ToString();
 
 			MoneyGold moneyGold=MoneyGoldConfig.Instance.getMoneyGoldByProductId(productId);
 			int money_gold_id=moneyGold!=null?moneyGold.id:0;
